@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class BloodCollimation : MonoBehaviour
+{
+    [HideInInspector]public GameObject _curBlood;
+    private AudioSource _audio;
+
+    /// <summary>
+    /// Keeps the ball that is currently inside the trigger. Leaving the trigger clears it.
+    /// </summary>
+    private void OnTriggerEnter(Collider other) 
+    {
+        if (other.tag == "MiniGame_BloodBall")
+        {
+            _curBlood = other.gameObject;
+        }    
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.tag == "MiniGame_BloodBall")
+        {
+            _curBlood = null;
+        }    
+    }
+
+    public void Init()
+    {
+        _audio = GetComponent<AudioSource>();
+    }
+
+    public void PlayRightSound()
+    {
+        if (_audio != null)
+        {
+            // Stopping first restarts the sound on quick repeated hits.
+            _audio.Stop();
+            _audio.Play();
+        }
+    }
+}

@@ -9,7 +9,8 @@ public enum GameSceneName
     MENU,
     TRAINING,
     GAMESCENE01_BEDROOM,
-    GAMESCENE02_BATHROOM
+    GAMESCENE02_BATHROOM,
+    QUIT
 }
 
 public enum ClothName

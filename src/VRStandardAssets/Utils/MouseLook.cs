@@ -17,6 +17,13 @@ namespace VRStandardAssets.Utils
 
         private void Update()
         {
+            // The mouse's movement turns the view: horizontal as yaw, vertical as pitch, which stops
+            // at the clamp.
+            m_Rotation_X += Input.GetAxis("Mouse X") * m_Sensitivity_X;
+            m_Rotation_Y += Input.GetAxis("Mouse Y") * m_Sensitivity_Y;
+            m_Rotation_Y = Mathf.Clamp(m_Rotation_Y, m_Minimum_Y, m_Maximum_Y);
+
+            transform.localRotation = Quaternion.Euler(-m_Rotation_Y, m_Rotation_X, 0);
         }
     }
 }

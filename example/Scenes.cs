@@ -603,7 +603,7 @@ public static class Scenes
             .Set("_defeatObj", VictoryOrDefeat<Defeat>("Defeat", fade, GameSceneName.MENU))
             .Set("_timeFill", Fill("TimeFill", null, 1))
             .Set("_startTime", 60f)
-            .Set("_startCombo", 3)
+            .Set("_startCombo", 2)
             ._audioClips = Enumerable.Range(0, 15).Select(i => Clip("Voice" + i)).ToList();
     }
     #endregion

@@ -75,7 +75,6 @@ namespace UnityEngine
             if (value) Play(name);
         }
 
-        public bool GetBool(string name) { return _parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public void SetInteger(string name, int value) { _parameters[name] = value; }
         public int GetInteger(string name) { return _parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 

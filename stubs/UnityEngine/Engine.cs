@@ -247,7 +247,6 @@ namespace UnityEngine
             foreach (GameObject g in _objects.Skip(first).ToList())
                 foreach (Component c in g._components.ToList()) Wake(c);
             DoDestroys();
-            op.isDone = true;
         }
         #endregion
 
@@ -285,7 +284,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            _invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+            _invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
         }
 
         private static void RunInvokes()

@@ -53,7 +53,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save()
+        private static void Save()
         {
             if (_path != null) File.WriteAllText(_path, JsonSerializer.Serialize(_store));
         }

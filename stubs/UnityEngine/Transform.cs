@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component
     {
         private Transform _parent;
@@ -18,7 +16,7 @@ namespace UnityEngine
 
         public int childCount { get { return _children.Count; } }
         public Transform GetChild(int index) { return _children[index]; }
-        public Transform root { get { return _parent == null ? this : _parent.root; } }
+        internal Transform root { get { return _parent == null ? this : _parent.root; } }
 
         /// <summary>Setting the parent keeps the world position and rotation, as the engine does.</summary>
         public Transform parent
@@ -41,7 +39,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
         }
@@ -58,12 +56,6 @@ namespace UnityEngine
             set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
@@ -71,7 +63,6 @@ namespace UnityEngine
         }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -85,10 +76,10 @@ namespace UnityEngine
             return new Vector3(local.x / s.x, local.y / s.y, local.z / s.z);
         }
 
-        /// <summary>Moves in the object's own axes (Space.Self), as the engine's default does.</summary>
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        /// <summary>Moves in the object's own axes, as the engine's default does.</summary>
+        public void Translate(Vector3 translation)
         {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
+            position += rotation * translation;
         }
 
         internal IEnumerable<GameObject> SelfAndDescendants()

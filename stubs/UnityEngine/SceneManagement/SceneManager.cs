@@ -41,7 +41,6 @@ namespace UnityEngine
     {
         internal readonly string _sceneName;
         public bool allowSceneActivation = true;
-        public bool isDone { get; internal set; }
 
         internal AsyncOperation(string sceneName) { _sceneName = sceneName; }
     }

@@ -416,16 +416,43 @@ public static class Scenes
         return pool;
     }
 
-    private static GameObject VictoryOrDefeat<T>(string name, VRCameraFade fade, GameSceneName scene) where T : MonoBehaviour
+    /// <summary>The victory or defeat screen: off until the round ends.</summary>
+    private static GameObject EndScreen<T>(VRCameraFade fade, GameSceneName scene, params AnimationEvent[] events) where T : MonoBehaviour
     {
-        GameObject go = Obj(name, Vector3.zero);
-        go.AddComponent<Image>().sprite = new Sprite(name);
-        go.AddComponent<AudioSource>().clip = Clip(name);
-        if (typeof(T) == typeof(Victory))
-            Anim(go, new AnimationClip("", new AnimationEvent(0.5f, "LevelStar", 1), new AnimationEvent(1f, "LevelStar", 2), new AnimationEvent(1.5f, "LevelStar", 3)));
+        GameObject go = Obj(typeof(T).Name, Vector3.zero);
+        go.AddComponent<Image>().sprite = new Sprite(go.name);
+        go.AddComponent<AudioSource>().clip = Clip(go.name);
+        Anim(go, new AnimationClip("", events));
         go.AddComponent<T>().Set("_fade", fade).Set("_sceneName", scene).Set("_fadeOutDuration", 1f);
         go.SetActive(false);
         return go;
+    }
+
+    /// <summary>The victory's stars show one by one, up to the ones earned.</summary>
+    private static readonly AnimationEvent[] LevelStars =
+    {
+        new AnimationEvent(0.5f, "LevelStar", 1), new AnimationEvent(1f, "LevelStar", 2), new AnimationEvent(1.5f, "LevelStar", 3)
+    };
+
+    /// <summary>The mini-game's aiming zone and end with their sounds: balls run along -x from the start at 0.4.</summary>
+    private static void Zones(Transform mini, out GameObject collimation, out GameObject end)
+    {
+        collimation = Sphere("BloodCollimation", Vector3.zero, mini, 0.08f);
+        end = Sphere("BloodEnd", new Vector3(-0.3f, 0, 0), mini, 0.05f);
+        collimation.AddComponent<AudioSource>().clip = Clip("Right");
+        end.AddComponent<AudioSource>().clip = Clip("Miss");
+    }
+
+    /// <summary>The warning: off until the mini-game's life runs out, then shown for two seconds.</summary>
+    private static GameObject WarningScreen()
+    {
+        GameObject warning = Obj("Warning", new Vector3(100, 101, 100));
+        warning.AddComponent<Image>();
+        warning.AddComponent<AudioSource>().clip = Clip("Warning");
+        Anim(warning, TurnOff(2f));
+        warning.AddComponent<TurnOffSelf>();
+        warning.SetActive(false);
+        return warning;
     }
 
     private static void Training()
@@ -462,17 +489,10 @@ public static class Scenes
         GameObject mini = Obj("MiniGame", new Vector3(100, 100, 100));
         mini.AddComponent<AudioSource>().clip = Clip("Vampire");
         Anim(mini, new AnimationClip("", new AnimationEvent(1f, "TrunOffAnim")));
-        GameObject collimation = Sphere("BloodCollimation", Vector3.zero, mini.transform, 0.08f);
-        GameObject end = Sphere("BloodEnd", new Vector3(-0.3f, 0, 0), mini.transform, 0.05f);
-        collimation.AddComponent<AudioSource>().clip = Clip("Right");
-        end.AddComponent<AudioSource>().clip = Clip("Miss");
-        GameObject warning = Obj("Warning", new Vector3(100, 101, 100));
-        warning.AddComponent<Image>().sprite = new Sprite("Warning");
-        warning.AddComponent<AudioSource>().clip = Clip("Warning");
-        Anim(warning, TurnOff(2f));
-        warning.AddComponent<TurnOffSelf>();
+        Zones(mini.transform, out GameObject collimation, out GameObject end);
+        GameObject warning = WarningScreen();
+        warning.GetComponent<Image>().sprite = new Sprite("Warning");
         warning.AddComponent<Warning_Training>();
-        warning.SetActive(false);
         Pool(mini.transform);
         mini.AddComponent<MiniGame_Training>()
             .Set("_bottlefillVal", 0.3f)
@@ -502,7 +522,7 @@ public static class Scenes
             .Set("_starObj", star)
             .Set("_noiseEffect", new UnityStandardAssets.ImageEffects.NoiseAndScratches[0])
             .Set("_miniGameObj", mini)
-            .Set("_victoryObj", VictoryOrDefeat<Victory>("Victory", fade, GameSceneName.WELCOME))
+            .Set("_victoryObj", EndScreen<Victory>(fade, GameSceneName.WELCOME, LevelStars))
             .Set("_timeFill", Fill("TimeFill", null, 1))
             .Set("_tipsText", tipsText);
     }
@@ -556,21 +576,14 @@ public static class Scenes
         mini.AddComponent<CanvasGroup>();
         Anim(mini, new AnimationClip("", new AnimationEvent(1f, "TrunOffAnim")));
         GameObject bloodStart = Sphere("BloodStart", new Vector3(0.4f, 0, 0), mini.transform, 0.05f);
-        GameObject collimation = Sphere("BloodCollimation", Vector3.zero, mini.transform, 0.08f);
-        GameObject end = Sphere("BloodEnd", new Vector3(-0.3f, 0, 0), mini.transform, 0.05f);
-        collimation.AddComponent<AudioSource>().clip = Clip("Right");
-        end.AddComponent<AudioSource>().clip = Clip("Miss");
+        Zones(mini.transform, out GameObject collimation, out GameObject end);
         GameObject combo = Obj("Combo", Vector3.up, mini.transform);
         combo.AddComponent<Text>();
         Anim(combo);
-        GameObject warning = Obj("Warning", new Vector3(100, 101, 100));
-        warning.AddComponent<Image>();
-        Anim(warning, TurnOff(2f));
-        warning.AddComponent<TurnOffSelf>();
+        GameObject warning = WarningScreen();
         warning.AddComponent<Warning>()
             .Set("_image", warning.GetComponent<Image>())
             .Set("_warningSprites", new[] { RoleName.Carol, RoleName.Daisy, RoleName.Eileen, RoleName.OL }.Select(r => new Sprite("Warning" + r)).ToArray());
-        warning.SetActive(false);
         Pool(null);
         MiniGame miniGame = mini.AddComponent<MiniGame>()
             .Set("_bottlefillVal", 0.3f)
@@ -599,8 +612,8 @@ public static class Scenes
             .Set("_gameTime", 180f)
             .Set("_flyLife", life)
             .Set("_miniGame", miniGame)
-            .Set("_victoryObj", VictoryOrDefeat<Victory>("Victory", fade, GameSceneName.MENU))
-            .Set("_defeatObj", VictoryOrDefeat<Defeat>("Defeat", fade, GameSceneName.MENU))
+            .Set("_victoryObj", EndScreen<Victory>(fade, GameSceneName.MENU, LevelStars))
+            .Set("_defeatObj", EndScreen<Defeat>(fade, GameSceneName.MENU))
             .Set("_timeFill", Fill("TimeFill", null, 1))
             .Set("_startTime", 60f)
             .Set("_startCombo", 2)

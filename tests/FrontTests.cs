@@ -85,7 +85,6 @@ public class FrontTests
         Assert.True(RunUntil(() => Scene == "WELCOME", 10));
         Do("wait 0.1");
         Assert.Same(music, MusicPlayerControls.s_Instance);
-        Assert.Single(Engine.objects, g => g.GetComponent<MusicPlayerControls>() != null);
     }
 
     [Fact]

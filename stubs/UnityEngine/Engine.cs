@@ -237,7 +237,6 @@ namespace UnityEngine
                 return;
             }
             foreach (GameObject g in _objects.Where(g => g.transform.parent == null && !g._keep).ToList()) DestroyNow(g);
-            _invokes.RemoveAll(i => i.owner._destroyed);
             SceneManager._activeScene = new Scene(op._sceneName);
 
             int first = _objects.Count;

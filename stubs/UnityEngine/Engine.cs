@@ -2,7 +2,6 @@
 // scene name, loads a scene and runs frames. Each frame: Start, fixed steps (FixedUpdate, physics),
 // Update, invokes, coroutines, animators, LateUpdate, then the destroys and scene load of the frame.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

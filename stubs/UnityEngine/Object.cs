@@ -94,10 +94,10 @@ namespace UnityEngine
             return c;
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             return _transform.SelfAndDescendants()
-                .Where(g => includeInactive || g.activeInHierarchy)
+                .Where(g => g.activeInHierarchy)
                 .SelectMany(g => g._components.OfType<T>()).ToArray();
         }
     }
@@ -113,7 +113,7 @@ namespace UnityEngine
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
     }
 
     public class Behaviour : Component

@@ -330,12 +330,13 @@ public static class Scenes
             .Set("_fade", fade)
             .Set("_fadeOutDuration", 1f);
 
-        GameObject role = Person("MenuRole", new Vector3(3.5f, 0, 6), new Vector3(0, 180, 0), ClothName.cloth_Common_XIAOFU.ToString(), RoleName.OL.ToString());
+        // The menu role walks along its -z, toward the viewer.
+        GameObject role = Person("MenuRole", new Vector3(3.5f, 0, 6), Vector3.zero, ClothName.cloth_Common_XIAOFU.ToString(), RoleName.OL.ToString());
         GameObject effect = Engine.Asset(Obj("ChangeClothEffect", Vector3.zero));
         effect.AddComponent<DestroySelf>().Set("_time", 1f);
         role.AddComponent<MenuRole>()
             .Set("_defaultPosition", role.transform.position)
-            .Set("_defaultRotation", new Vector3(0, 180, 0))
+            .Set("_defaultRotation", Vector3.zero)
             .Set("_defaultScale", Vector3.one)
             .Set("_changeClothEffect", effect);
 

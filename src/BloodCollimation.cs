@@ -6,7 +6,7 @@ public class BloodCollimation : MonoBehaviour
     private AudioSource _audio;
 
     /// <summary>
-    /// Keeps the ball that is currently inside the trigger. Leaving the trigger clears it.
+    /// Keeps the ball that last entered the trigger. Only that ball leaving clears it.
     /// </summary>
     private void OnTriggerEnter(Collider other) 
     {
@@ -18,7 +18,7 @@ public class BloodCollimation : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.tag == "MiniGame_BloodBall")
+        if (other.tag == "MiniGame_BloodBall" && other.gameObject == _curBlood)
         {
             _curBlood = null;
         }    

@@ -47,7 +47,10 @@ public class FlyLife : MonoBehaviour
 
     private void OnDestroy()
     {
-        _gameController.OnVampireEnd -= FlyLifeStart;
+        if (_gameController != null)
+        {
+            _gameController.OnVampireEnd -= FlyLifeStart;
+        }
     }
 
     /// <summary>

@@ -182,7 +182,10 @@ public class GameController : Singleton<GameController>
         // Feeding does not use up game time. The fill is hidden until VampireEnd restarts the
         // timer.
         StopsTimer();
-        _timeFill.enabled = false;
+        if (_timeFill != null)
+        {
+            _timeFill.enabled = false;
+        }
         if (OnVampireBegin != null)
         {
             OnVampireBegin();
@@ -192,9 +195,12 @@ public class GameController : Singleton<GameController>
     public void VampireEnd()
     {
         // Starts a new coroutine that resumes from the current _gameTimer and fill rather than
-        // from zero.
-        StartsTimer();
-        _timeFill.enabled = true;
+        // from zero. As in InitOther, there is no countdown without _timeFill.
+        if (_timeFill != null)
+        {
+            StartsTimer();
+            _timeFill.enabled = true;
+        }
         if (OnVampireEnd != null)
         {
             OnVampireEnd();
@@ -313,14 +319,14 @@ public class GameController : Singleton<GameController>
         Color color1 = new Color(1, 0, 0, 0.5f);
         Color color2 = new Color(0, 0.25f, 0.25f, 0.5f);
 
-        // Adds Time.fixedDeltaTime once per rendered frame, so the countdown follows frame count.
-        // With 0.02 per step, a _gameTime of 360 takes 18000 frames.
+        // Adds each frame's Time.deltaTime, so a _gameTime of 360 lasts 360 seconds at any frame
+        // rate.
         while (_gameTimer < _gameTime)
         {
-            _gameTimer += Time.fixedDeltaTime;
+            _gameTimer += Time.deltaTime;
 
             // 线性计量
-            _timeFill.fillAmount -= Time.fixedDeltaTime / _gameTime;
+            _timeFill.fillAmount -= Time.deltaTime / _gameTime;
             // The fill is used as the blend factor: a full bar gives color2 and an empty bar gives
             // color1. The reticle outline copies this colour.
             _timeFill.color = Color.Lerp(color1, color2, _timeFill.fillAmount);

@@ -148,9 +148,9 @@ public class GameRoleBehaviour : MonoBehaviour
         // 转身
         if (needRotate)
         {
-            // Only yaw is compared. Lerp keeps moving closer until the gap drops under 0.0006
-            // degrees.
-            while (Mathf.Abs(_targetRotation.eulerAngles.y - transform.rotation.eulerAngles.y) > 0.0006f)
+            // Only yaw is compared, across the wrap at 360. Lerp keeps moving closer until the gap
+            // drops under 0.0006 degrees.
+            while (Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, _targetRotation.eulerAngles.y)) > 0.0006f)
             {
                 transform.rotation = Quaternion.Lerp(transform.rotation, _targetRotation, _rotateSpeed * Time.deltaTime);
 

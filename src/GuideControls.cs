@@ -126,15 +126,16 @@ public class GuideControls : Singleton<GuideControls>
 
     private void OnChangeSprite()
     {
-        // Only one button is set per end page; the other stays as it was, so with a single page
-        // both arrows could show.
+        // An end page hides its own arrow and shows the other one.
         if (_index == 0)
         {
             _previousButton.SetActive(false);
+            _nextButton.SetActive(true);
         }
         else if (_index == (_pages.Length - 1))
         {
             _nextButton.SetActive(false);
+            _previousButton.SetActive(true);
         }
         else
         {

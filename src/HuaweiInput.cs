@@ -194,10 +194,10 @@ public class HuaweiInput : MonoBehaviour
             indices = controllerHandle.GetValidIndices();
         }
 
-        if (indices != null)
+        if (indices != null && indices.Length > 0)
         {
-            // This takes the second valid index, so the array needs at least two entries.
-            controller = controllerHandle.GetControllerByIndex(indices[1]);
+            // This takes the last valid index: the second when two are connected.
+            controller = controllerHandle.GetControllerByIndex(indices[indices.Length - 1]);
         }
     }
 

@@ -386,10 +386,8 @@ public class MenuControls : MonoBehaviour
                     // 左右切换时的动画处理
                     _displayImagesAnims[_curDisplayImageIndex].SetTrigger("OnChange");
                     // 音效切换
-                    if (_audioSource != null && _onMenuChange != null)
+                    if (_audioSource != null && _onImageChange != null)
                     {
-                        // The null check tests _onMenuChange, but the clip that is played is
-                        // _onImageChange.
                         _audioSource.Stop();
                         _audioSource.clip = _onImageChange;
                         _audioSource.Play();
@@ -431,7 +429,7 @@ public class MenuControls : MonoBehaviour
                     // 左右切换时的动画处理
                     _displayImagesAnims[_curDisplayImageIndex].SetTrigger("OnChange");
                     // 音效切换
-                    if (_audioSource != null && _onMenuChange != null)
+                    if (_audioSource != null && _onImageChange != null)
                     {
                         _audioSource.Stop();
                         _audioSource.clip = _onImageChange;

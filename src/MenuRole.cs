@@ -30,7 +30,7 @@ public class MenuRole : Role {
     /// </summary>
     private void Update() {
         if (_isMoving) {
-            transform.Translate(-transform.forward * _moveSpeed * Time.deltaTime);
+            transform.Translate(-transform.forward * _moveSpeed * Time.deltaTime, Space.World);
         }
     }
 

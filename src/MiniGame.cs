@@ -77,7 +77,10 @@ public class MiniGame : MonoBehaviour
     #region UNITY_API
     private void OnDestroy()
     {
-        _gameController.OnVampireBegin -= MiniGameStart;
+        if (_gameController != null)
+        {
+            _gameController.OnVampireBegin -= MiniGameStart;
+        }
     }
     #endregion
 
@@ -314,14 +317,22 @@ public class MiniGame : MonoBehaviour
     }
 
     /// <summary>
-    /// The win threshold is 0.9, not 1, and the bar is snapped to full afterwards. The panel is
-    /// hidden before Victory is called.
+    /// The win threshold is 0.9, not 1, and the bar is snapped to full afterwards. Taps and new
+    /// balls stop, and the panel is hidden before Victory is called.
     /// </summary>
     private void FillBottle()
     {
         _bottleFill.fillAmount += _bottlefillVal;
         if (_bottleFill.fillAmount >= 0.9f)
         {
+            if (_input != null)
+            {
+                _input.OnDown -= OnDown;
+            }
+            if (_start != null)
+            {
+                _start.StopGenerate();
+            }
             gameObject.SetActive(false);
 
             _bottleFill.fillAmount = 1.0f;

@@ -28,8 +28,8 @@ public class MosMovement : MonoBehaviour
 
     #region PUBLIC_PROPERTY
     /// <summary>
-    /// Setting the speed does not apply at once. It ramps there at _moveSpeedAcceleration per step
-    /// and replaces any ramp already running.
+    /// Setting the speed does not apply at once. It ramps there at _moveSpeedAcceleration per
+    /// second and replaces any ramp already running.
     /// </summary>
     public float moveSpeed
     {
@@ -59,14 +59,20 @@ public class MosMovement : MonoBehaviour
 
     #region UNITY_API
     /// <summary>
-    /// Assumes Init ran with a controller and input. Otherwise the unsubscribes here hit null.
+    /// Unsubscribes only what Init subscribed, so an object destroyed before Init leaves quietly.
     /// </summary>
     private void OnDestroy()
     {
-        _gameController.OnVampireBegin -= OnVampireBegin;
-        _gameController.OnVampireEnd -= OnVampireEnd;
+        if (_gameController != null)
+        {
+            _gameController.OnVampireBegin -= OnVampireBegin;
+            _gameController.OnVampireEnd -= OnVampireEnd;
+        }
 
-        _input.OnMoveSwipe -= OnMoveSwipe;
+        if (_input != null)
+        {
+            _input.OnMoveSwipe -= OnMoveSwipe;
+        }
     }
 
     private void Update()
@@ -145,7 +151,7 @@ public class MosMovement : MonoBehaviour
         {
             while (_moveSpeed > targetSpeed)
             {
-                _moveSpeed -= _moveSpeedAcceleration * Time.fixedDeltaTime;
+                _moveSpeed -= _moveSpeedAcceleration * Time.deltaTime;
                 yield return null;
             }
         }
@@ -153,7 +159,7 @@ public class MosMovement : MonoBehaviour
         {
             while (_moveSpeed < targetSpeed)
             {
-                _moveSpeed += _moveSpeedAcceleration * Time.fixedDeltaTime;
+                _moveSpeed += _moveSpeedAcceleration * Time.deltaTime;
                 yield return null;
             }
         }

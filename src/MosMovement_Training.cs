@@ -47,9 +47,15 @@ public class MosMovement_Training : MonoBehaviour
 
     private void OnDestroy()
     {
-        _gameController.OnVampireBegin -= OnVampireBegin;
-        _gameController.OnVampireEnd -= OnVampireEnd;
-        _input.OnMoveSwipe -= OnMoveSwipe;
+        if (_gameController != null)
+        {
+            _gameController.OnVampireBegin -= OnVampireBegin;
+            _gameController.OnVampireEnd -= OnVampireEnd;
+        }
+        if (_input != null)
+        {
+            _input.OnMoveSwipe -= OnMoveSwipe;
+        }
     }
 
     void Update()
@@ -122,9 +128,9 @@ public class MosMovement_Training : MonoBehaviour
         {
             while (_moveSpeed > targetSpeed)
             {
-                // The ramp runs once per frame but steps by the fixed timestep, so its rate
-                // follows frame rate. It may overshoot, and the final line sets the exact target.
-                _moveSpeed -= _moveSpeedAcceleration * Time.fixedDeltaTime;
+                // The ramp steps by each frame's time, so it changes by _moveSpeedAcceleration per
+                // second. It may overshoot, and the final line sets the exact target.
+                _moveSpeed -= _moveSpeedAcceleration * Time.deltaTime;
                 yield return null;
             }
         }
@@ -133,7 +139,7 @@ public class MosMovement_Training : MonoBehaviour
 
             while (_moveSpeed < targetSpeed)
             {
-                _moveSpeed += _moveSpeedAcceleration * Time.fixedDeltaTime;
+                _moveSpeed += _moveSpeedAcceleration * Time.deltaTime;
                 yield return null;
             }
         }

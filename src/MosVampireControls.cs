@@ -48,8 +48,11 @@ public class MosVampireControls : MonoBehaviour
     #region UNITY_API
     private void OnDestroy()
     {
-        _gameController.OnVampireBegin -= OnVampireBegin;
-        _gameController.OnVampireEnd -= OnVampireEnd;
+        if (_gameController != null)
+        {
+            _gameController.OnVampireBegin -= OnVampireBegin;
+            _gameController.OnVampireEnd -= OnVampireEnd;
+        }
     }
 
 	/// <summary>

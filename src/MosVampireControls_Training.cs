@@ -35,8 +35,11 @@ public class MosVampireControls_Training : MonoBehaviour
 
     private void OnDestroy()
     {
-        _gameController.OnVampireBegin -= OnVampireBegin;
-        _gameController.OnVampireEnd -= OnVampireEnd;
+        if (_gameController != null)
+        {
+            _gameController.OnVampireBegin -= OnVampireBegin;
+            _gameController.OnVampireEnd -= OnVampireEnd;
+        }
     }
 
     void Update()

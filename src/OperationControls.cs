@@ -105,13 +105,10 @@ public class OperationControls : MonoBehaviour
 
     #region PRIVATE_FUNCTION
     /// <summary>
-    /// _reticleAnim is used here before its null check, so it must be assigned. The raycaster is
-    /// turned off so no new button is picked during the transition.
+    /// The raycaster is turned off so no new button is picked during the transition.
     /// </summary>
     private void OnCancel()
     {
-        _reticleAnim.SetBool("IsFinalState", true);
-
         if (_raycaster != null)
         {
             _raycaster.enabled = false;
@@ -119,6 +116,7 @@ public class OperationControls : MonoBehaviour
 
         if (_reticleAnim != null)
         {
+            _reticleAnim.SetBool("IsFinalState", true);
             _reticleAnim.SetTrigger("ConfirmChoice");
         }
 

@@ -13,9 +13,13 @@ public class TipsText : MonoBehaviour
 
     public event Action OnFillEnd;
 
+    /// <summary>
+    /// A tip still being typed is stopped, so only the new one is typed and raises OnFillEnd.
+    /// </summary>
     public void ShowTips(string text)
     {
         gameObject.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(AddText(text));
     }
 

@@ -86,9 +86,9 @@ public class TrainRoleSpray : MonoBehaviour
 
         // When the singleton exists, it replaces the controller passed in and _mos is read again
         // from it.
-        _gameController = Singleton<TrainingControls>.s_Instance;
-        if (_gameController != null)
+        if (Singleton<TrainingControls>.s_Instance != null)
         {
+            _gameController = Singleton<TrainingControls>.s_Instance;
             _mos = _gameController._mosTrans;
         }
     }

@@ -31,7 +31,7 @@ public class VRButton_6 : VRButton_A {
             }
             else {
                 // 播放失败音效
-                if (_audioSource != null && _onConfirmClip) {
+                if (_audioSource != null && _failSound) {
                     _audioSource.Stop();
                     _audioSource.clip = _failSound;
                     _audioSource.Play();

@@ -33,11 +33,11 @@ public abstract class VRButton_A : VRButton {
         }
 
         if (_operationController != null) {
-            _operationController._reticleAnim.SetBool("IsFinalState", true);
             if (_operationController._raycaster != null) {
                 _operationController._raycaster.enabled = false;
             }
             if (_operationController._reticleAnim != null) {
+                _operationController._reticleAnim.SetBool("IsFinalState", true);
                 _operationController._reticleAnim.SetTrigger("ConfirmChoice");
             }
         }

@@ -29,6 +29,21 @@ public class InputTests
         seen.Clear();
         Do("wait 1", "click", "wait 0.5", "click", "click", "click");
         Assert.Equal(new[] { "click", "click", "double", "double" }, seen);
+
+        // With one controller connected, its input still comes through.
+        HVRCORE.HvrApi.connected = 1;
+        try
+        {
+            Start("GUIDE");
+            seen.Clear();
+            Find<VRInput>("Camera").OnDown += () => seen.Add("down");
+            Do("wait 1", "tap");
+            Assert.Equal(new[] { "down" }, seen);
+        }
+        finally
+        {
+            HVRCORE.HvrApi.connected = 2;
+        }
     }
 
     [Fact]

@@ -63,6 +63,19 @@ public class RoundTests
         Do("wait 2");
         Assert.Equal(paused, time.fillAmount);
 
+        // The countdown follows game time, not the frame count.
+        Engine.frameTime = 1 / 90f;
+        try
+        {
+            Bedroom();
+            Do("wait 9");
+            Assert.Equal(1 - 9f / 180, Find<Image>("TimeFill").fillAmount, 2);
+        }
+        finally
+        {
+            Engine.frameTime = 0.02f;
+        }
+
         Bedroom();
         Find<GameController>("GameController").Set("_gameTime", 3f);
         Do("wait 2.9");
@@ -149,6 +162,12 @@ public class RoundTests
         Assert.Null(Find("MiniGame"));
         Assert.NotNull(Find("Victory"));
         Assert.Equal(2, Get<MiniGame>(Find<GameController>("GameController"), "_miniGame")._maxCombo);
+
+        // Taps after the victory count neither as catches nor as misses.
+        for (int i = 0; i < 11; i++) Do("tap", "wait 0.1");
+        Do("wait 2.5");
+        Assert.Null(Find("Warning"));
+        Assert.Null(Find("Defeat"));
     }
 
     [Fact]
@@ -169,6 +188,14 @@ public class RoundTests
         Assert.Equal(0f, Find<Image>("LifeFill").fillAmount);
         Do("wait 2.1");
         Assert.NotNull(Find("Defeat"));
+
+        // A round with no time bar has no countdown, and bites still begin and end.
+        Bedroom();
+        Find<GameController>("GameController").Set("_timeFill", null);
+        Escape();
+        Do("wait 1");
+        Assert.Equal(1f, Alpha("FlyLife"));
+        Assert.Empty(Errors);
     }
 
     [Fact]

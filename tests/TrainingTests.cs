@@ -39,4 +39,18 @@ public class TrainingTests
         Assert.Equal(0f, Find<Animator>("Victory").speed);
         Assert.Empty(Errors);
     }
+
+    [Fact]
+    public void ANewTipReplacesOneStillBeingTyped()
+    {
+        Start("TRAINING");
+        Do("wait 0.2");
+        TipsText tips = Find<TipsText>("Tips");
+        int ends = 0;
+        tips.OnFillEnd += () => ends++;
+        tips.ShowTips("ab");
+        Do("wait 1");
+        Assert.Equal("ab", Find<Text>("Tips").text);
+        Assert.Equal(1, ends);
+    }
 }

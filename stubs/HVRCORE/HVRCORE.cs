@@ -1,5 +1,6 @@
 // Stand-in for the headset maker's SDK (not the device): a camera rig whose head rotation the host
 // sets, and one controller whose touchpad, swipes and buttons the host feeds one frame at a time.
+using System.Linq;
 using UnityEngine;
 
 namespace HVRCORE
@@ -31,11 +32,14 @@ namespace HVRCORE
     {
         private sealed class Handle : IControllerHandle
         {
-            public int[] GetValidIndices() { return new[] { 0, 1 }; }
+            public int[] GetValidIndices() { return Enumerable.Range(0, connected).ToArray(); }
             public IController GetControllerByIndex(int index) { return controller; }
         }
 
         private static readonly Handle _handle = new Handle();
+
+        /// <summary>How many controllers report as connected, each under its own valid index.</summary>
+        public static int connected = 2;
 
         /// <summary>The controller that every valid index reports; the host feeds it.</summary>
         public static readonly StandInController controller = new StandInController();

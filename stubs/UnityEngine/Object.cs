@@ -212,7 +212,7 @@ namespace UnityEngine
             _coroutines.Remove(routine);
         }
 
-        internal void StopAllCoroutines()
+        public void StopAllCoroutines()
         {
             foreach (Coroutine c in _coroutines) c._done = true;
             _coroutines.Clear();

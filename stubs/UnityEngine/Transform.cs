@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum Space { World, Self }
+
     public class Transform : Component
     {
         private Transform _parent;
@@ -79,7 +81,12 @@ namespace UnityEngine
         /// <summary>Moves in the object's own axes, as the engine's default does.</summary>
         public void Translate(Vector3 translation)
         {
-            position += rotation * translation;
+            Translate(translation, Space.Self);
+        }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : rotation * translation;
         }
 
         internal IEnumerable<GameObject> SelfAndDescendants()

@@ -16,7 +16,7 @@ public class GameController : Singleton<GameController>
     [Header ("VR头部")]
     [SerializeField] private Transform _vrHead;
 
-    MusicPlayerControls mp;
+    MusicPlayerControls _musicPlayer;
     
     [Header ("蚊子")]
     [SerializeField] private GameObject _mos;
@@ -209,9 +209,9 @@ public class GameController : Singleton<GameController>
 
     public void RoleRelax()
     {
-        if (mp != null)
+        if (_musicPlayer != null)
         {
-            mp.FadeOut(2);
+            _musicPlayer.FadeOut(2);
         }
         _flyLife.FlyLifeEnd();
         // Music fades out over 2 and track 2 comes back after 3, once the fade is finished.
@@ -220,19 +220,19 @@ public class GameController : Singleton<GameController>
 
     private void EndOfGame(float time, float duration, int index)
     {
-        if (mp != null)
+        if (_musicPlayer != null)
         {
-            mp.FadeOut(1);
-            mp.DelayPlayMusicByIndex(time, duration, index);
+            _musicPlayer.FadeOut(1);
+            _musicPlayer.DelayPlayMusicByIndex(time, duration, index);
         }
     }
 
     private void ResetMusic()
     {
-        if (mp != null)
+        if (_musicPlayer != null)
         {
-            mp.PlayMusicByIndex(2);
-            mp.FadeIn(2);
+            _musicPlayer.PlayMusicByIndex(2);
+            _musicPlayer.FadeIn(2);
         }
     }
 
@@ -273,11 +273,11 @@ public class GameController : Singleton<GameController>
 
     private void InitOther()
     {
-        mp = Singleton<MusicPlayerControls>.s_Instance;
-        if (mp != null)
+        _musicPlayer = Singleton<MusicPlayerControls>.s_Instance;
+        if (_musicPlayer != null)
         {
-            mp.PlayMusicByIndex(2);
-            mp.FadeIn(2);
+            _musicPlayer.PlayMusicByIndex(2);
+            _musicPlayer.FadeIn(2);
         }
 
         if (_flyLife != null)

@@ -23,7 +23,7 @@ public class LoadingControls : MonoBehaviour
     private Text _progressText;
 
     //异步加载
-    private AsyncOperation async;
+    private AsyncOperation _loadOperation;
 
     [Header("进度条填充速度")]
     [SerializeField]
@@ -63,15 +63,15 @@ public class LoadingControls : MonoBehaviour
         // scene instead.
         if (isFadeIn)
         {
-            var mpc = VRStandardAssets.Utils.Singleton<MusicPlayerControls>.s_Instance;
-            if (mpc != null)
+            var musicPlayer = VRStandardAssets.Utils.Singleton<MusicPlayerControls>.s_Instance;
+            if (musicPlayer != null)
             {
-                StartCoroutine(BeginLoading(mpc));
+                StartCoroutine(BeginLoading(musicPlayer));
 
                 // Music fades out only when the target is the bedroom scene.
-                if (mpc._sceneName == GameSceneName.GAMESCENE01_BEDROOM)
+                if (musicPlayer._sceneName == GameSceneName.GAMESCENE01_BEDROOM)
                 {
-                    mpc.FadeOut(_musicFadeOutTime);
+                    musicPlayer.FadeOut(_musicFadeOutTime);
                 }
             }
             else
@@ -82,24 +82,25 @@ public class LoadingControls : MonoBehaviour
         }
         else
         {
-            // Assumes a load was already started by an earlier fade-in, otherwise async is null.
-            async.allowSceneActivation = true;
+            // Assumes a load was already started by an earlier fade-in, otherwise _loadOperation is
+            // null.
+            _loadOperation.allowSceneActivation = true;
         }
     }
 
-    IEnumerator BeginLoading(MusicPlayerControls mpc)
+    IEnumerator BeginLoading(MusicPlayerControls musicPlayer)
     {
-        async = SceneManager.LoadSceneAsync(mpc._sceneName.ToString());
+        _loadOperation = SceneManager.LoadSceneAsync(musicPlayer._sceneName.ToString());
         // Holds the loaded scene back until the fade-out completes.
-        async.allowSceneActivation = false;
+        _loadOperation.allowSceneActivation = false;
 
         yield return StartCoroutine(Loading());
     }
 
     IEnumerator BeginLoading(string sceneName)
     {
-        async = SceneManager.LoadSceneAsync(sceneName);
-        async.allowSceneActivation = false;
+        _loadOperation = SceneManager.LoadSceneAsync(sceneName);
+        _loadOperation.allowSceneActivation = false;
 
         yield return StartCoroutine(Loading());
     }

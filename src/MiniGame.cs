@@ -46,7 +46,7 @@ public class MiniGame : MonoBehaviour
     private CanvasGroup _canvasGroup;
     private GameController _gameController;
     private VRInput _input;
-    private MusicPlayerControls mpc;
+    private MusicPlayerControls _musicPlayer;
     #endregion
 
     #region PRIVATE_SHOW_IN_INSPECTOR
@@ -138,7 +138,7 @@ public class MiniGame : MonoBehaviour
             _gameController.OnVampireBegin += MiniGameStart;
         }
 
-        mpc = Singleton<MusicPlayerControls>.s_Instance;
+        _musicPlayer = Singleton<MusicPlayerControls>.s_Instance;
 
         if (_warning != null)
         {
@@ -169,10 +169,10 @@ public class MiniGame : MonoBehaviour
                 OnMiniGameEnd();
             }
 
-            if (mpc != null)
+            if (_musicPlayer != null)
             {
-                mpc.PlayMusicByIndex(4);
-                mpc.FadeIn(1.0f);
+                _musicPlayer.PlayMusicByIndex(4);
+                _musicPlayer.FadeIn(1.0f);
             }
         }
     }
@@ -240,9 +240,9 @@ public class MiniGame : MonoBehaviour
             _canvasGroup.alpha = 1.0f;
         }
 
-        if (mpc != null)
+        if (_musicPlayer != null)
         {
-            mpc.FadeOut(1.0f);
+            _musicPlayer.FadeOut(1.0f);
         }
 
         if (_start != null)
@@ -283,9 +283,9 @@ public class MiniGame : MonoBehaviour
             _canvasGroup.alpha = 0.0f;
         }
 
-        if (mpc != null)
+        if (_musicPlayer != null)
         {
-            mpc.audioSource.Stop();
+            _musicPlayer.audioSource.Stop();
         }
 
         if (_input != null)
@@ -413,10 +413,10 @@ public class MiniGame : MonoBehaviour
     /// </summary>
     private void TrunOffAnim()
     {
-        if (mpc != null)
+        if (_musicPlayer != null)
         {
-            mpc.PlayMusicByIndex(3);
-            mpc.FadeIn(1.0f);
+            _musicPlayer.PlayMusicByIndex(3);
+            _musicPlayer.FadeIn(1.0f);
         }
 
         if (_anim != null)

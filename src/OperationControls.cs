@@ -128,19 +128,19 @@ public class OperationControls : MonoBehaviour
         }
         else
         {
-            MusicPlayerControls mpc = Singleton<MusicPlayerControls>.s_Instance;
-            if (mpc != null)
+            MusicPlayerControls musicPlayer = Singleton<MusicPlayerControls>.s_Instance;
+            if (musicPlayer != null)
             {
                 // 只在游戏中使用
                 if (SceneManager.GetActiveScene().name == GameSceneName.GAMESCENE01_BEDROOM.ToString()
                     || SceneManager.GetActiveScene().name == GameSceneName.GAMESCENE02_BATHROOM.ToString())
                 {
-                    mpc.FadeOut(1.0f);
-                    mpc.DelayPlayMusicByIndex(4.0f, 4.0f, 1);
+                    musicPlayer.FadeOut(1.0f);
+                    musicPlayer.DelayPlayMusicByIndex(4.0f, 4.0f, 1);
                 }
 
                 // 切换场景
-                mpc._sceneName = _sceneName;
+                musicPlayer._sceneName = _sceneName;
 
                 SceneManager.LoadScene(GameSceneName.LOADING.ToString());
             }

@@ -20,7 +20,7 @@ public class TrainingControls : Singleton<TrainingControls>
     [SerializeField]
     private Transform _vrHead;
 
-    private MusicPlayerControls mp;
+    private MusicPlayerControls _musicPlayer;
 
     [Header("蚊子")]
     [SerializeField]
@@ -551,7 +551,7 @@ public class TrainingControls : Singleton<TrainingControls>
 
     private void InitOther()
     {
-        mp = Singleton<MusicPlayerControls>.s_Instance;
+        _musicPlayer = Singleton<MusicPlayerControls>.s_Instance;
 
         if (_starObj != null)
         {
@@ -577,10 +577,10 @@ public class TrainingControls : Singleton<TrainingControls>
 
     private void EndOfGame(float time, float duration, int index)
     {
-        if (mp != null)
+        if (_musicPlayer != null)
         {
-            mp.FadeOut(1f);
-            mp.DelayPlayMusicByIndex(time, duration, index);
+            _musicPlayer.FadeOut(1f);
+            _musicPlayer.DelayPlayMusicByIndex(time, duration, index);
         }
     }
 }

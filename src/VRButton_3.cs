@@ -66,11 +66,11 @@ public class VRButton_3 : VRButton_C {
     /// </summary>
     private void OnFadeComplete(bool isFadeIn) {
         if (isFadeIn == false) {
-            MusicPlayerControls sInstance = MusicPlayerControls.s_Instance;
-            if (sInstance != null) {
+            MusicPlayerControls musicPlayer = MusicPlayerControls.s_Instance;
+            if (musicPlayer != null) {
                 // The target scene is stored on MusicPlayerControls, then the loading scene
                 // replaces this one. Without that instance nothing is loaded.
-                sInstance._sceneName = _sceneName;
+                musicPlayer._sceneName = _sceneName;
 
                 SceneManager.LoadScene(GameSceneName.LOADING.ToString(), LoadSceneMode.Single);
             }

@@ -67,9 +67,9 @@ public abstract class VRButton_A : VRButton {
     /// </summary>
     private void OnFadeComplete(bool isFadeIn) {
         if (isFadeIn == false) {
-            MusicPlayerControls sInstance = MusicPlayerControls.s_Instance;
-            if (sInstance != null) {
-                sInstance._sceneName = _sceneName;
+            MusicPlayerControls musicPlayer = MusicPlayerControls.s_Instance;
+            if (musicPlayer != null) {
+                musicPlayer._sceneName = _sceneName;
 
                 SceneManager.LoadScene(GameSceneName.LOADING.ToString(), LoadSceneMode.Single);
             }

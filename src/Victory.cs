@@ -66,10 +66,10 @@ public class Victory : MonoBehaviour
     {
         if (!isFadeIn)
         {
-            MusicPlayerControls mpc = Singleton<MusicPlayerControls>.s_Instance;
-            if (mpc != null)
+            MusicPlayerControls musicPlayer = Singleton<MusicPlayerControls>.s_Instance;
+            if (musicPlayer != null)
             {
-                mpc._sceneName = _sceneName;
+                musicPlayer._sceneName = _sceneName;
 
                 SceneManager.LoadScene(GameSceneName.LOADING.ToString());
             }

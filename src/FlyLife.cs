@@ -78,8 +78,7 @@ public class FlyLife : MonoBehaviour
                 _imageMain.fillAmount += _lifeAddVal;
 
                 //设置屏幕特效
-                float v = 1 - _imageMain.fillAmount;
-                SetNoice(v);
+                SetNoice(1 - _imageMain.fillAmount);
             }
             else
             {

@@ -115,7 +115,7 @@ public class GameController : Singleton<GameController>
                 // can add more.
                 _victoryObj.GetComponent<Victory>()._stars += 1;
             }
-            if (_miniGame.GetComponent<MiniGame>()._maxCombo >= _startCombo)
+            if (_miniGame._maxCombo >= _startCombo)
             {
                 _victoryObj.GetComponent<Victory>()._stars += 1;
             }

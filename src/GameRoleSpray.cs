@@ -47,13 +47,13 @@ public class GameRoleSpray : MonoBehaviour
     {
         if (_role != null)
         {
-            _role.relaxPoint.GetComponent<RelaxPoint>().OnRelax -= GetComponent<GameRoleSpray>().OnRelax;
+            _role.relaxPoint.GetComponent<RelaxPoint>().OnRelax -= OnRelax;
         }
     }
 
     private void Update()
     {
-        Vector3 tPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        Vector3 tPos = transform.position;
         // Uses this character's height for the target, so distance and facing stay level and the
         // character never tilts up toward the flying player.
         Vector3 mPos = new Vector3(_mos.position.x, transform.position.y, _mos.position.z);
@@ -86,7 +86,7 @@ public class GameRoleSpray : MonoBehaviour
         _role = GetComponent<GameRole>();
         if (_role != null)
         {
-            _role.relaxPoint.GetComponent<RelaxPoint>().OnRelax += GetComponent<GameRoleSpray>().OnRelax;
+            _role.relaxPoint.GetComponent<RelaxPoint>().OnRelax += OnRelax;
         }
 
         _behaviour = GetComponent<GameRoleBehaviour>();

@@ -28,8 +28,7 @@ public class GuideAnimEvent : MonoBehaviour
         if (_image != null)
         {
             // Switch Direction.
-            bool b = _image.fillClockwise;
-            _image.fillClockwise = !b;
+            _image.fillClockwise = !_image.fillClockwise;
             
             if (OnChangeSprite != null)
                 OnChangeSprite.Invoke();
@@ -41,8 +40,7 @@ public class GuideAnimEvent : MonoBehaviour
         if (_image != null)
         {
             // Switch Direction.
-            bool b = _image.fillClockwise;
-            _image.fillClockwise = !b;
+            _image.fillClockwise = !_image.fillClockwise;
 
             if (OnChangeSpriteEnd != null)
                 OnChangeSpriteEnd.Invoke();

@@ -91,14 +91,12 @@ public class MiniGame_Training : MonoBehaviour
                 _generateTimer = 0;
 
                 //生成小球
-                BloodPool pool = BloodPool._Instance;
-                GameObject b = pool.GetBloodFromPool();
-                b.transform.position = _start.position;
+                GameObject bloodObject = BloodPool._Instance.GetBloodFromPool();
+                bloodObject.transform.position = _start.position;
 
-                BloodControls control = b.GetComponent<BloodControls>();
-                control._moveSpeed = _moveSpeed;
+                bloodObject.GetComponent<BloodControls>()._moveSpeed = _moveSpeed;
 
-                b.SetActive(true);
+                bloodObject.SetActive(true);
             }
         }
     }

@@ -37,7 +37,7 @@ public class TrainRoleSpray : MonoBehaviour
     {
         // The target uses the person's own height, so distance and direction are horizontal only
         // and the person stays level.
-        Vector3 pos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        Vector3 pos = transform.position;
         Vector3 targetPos = new Vector3(_mos.position.x, transform.position.y, _mos.position.z);
         _dis = Vector3.Distance(pos, targetPos);
         _dir = (targetPos - pos).normalized;

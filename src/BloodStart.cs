@@ -40,14 +40,14 @@ public class BloodStart : MonoBehaviour {
                     _moveSpeed = _maxMoveSpeed;
                 }
                 // 随机数
-                int haveGeneate = Random.Range(0, 2);
+                int haveGenerate = Random.Range(0, 2);
                 // Range(0, 2) yields 0 or 1; a skip after a skip becomes a drop, so the first
                 // attempt always drops.
-                if (_guarantee == 0 && haveGeneate == 0) {
-                    haveGeneate = 1;
+                if (_guarantee == 0 && haveGenerate == 0) {
+                    haveGenerate = 1;
                 }
                 _pool = BloodPool._Instance;
-                if (_pool != null && haveGeneate == 1)
+                if (_pool != null && haveGenerate == 1)
                 {
                     // 从池子里面获取血液
                     GameObject bloodObject = _pool.GetBloodFromPool();
@@ -57,7 +57,7 @@ public class BloodStart : MonoBehaviour {
                     bloodObject.GetComponent<BloodControls>()._moveSpeed = _moveSpeed;
                     bloodObject.SetActive(true);
                 }
-                _guarantee = haveGeneate;
+                _guarantee = haveGenerate;
             }
         }
     }

@@ -13,7 +13,7 @@ public class CameraPostionControls : MonoBehaviour
     [Header("操作的目标 --- 防止此目标进入墙、柜子、床等...")]
     [SerializeField]
     private Transform _operationTarget;
-    private float _distace;
+    private float _distance;
     [Header("是否显示 Debug Ray")]
     [SerializeField]
     private bool _drawDebugRay = true;
@@ -30,7 +30,7 @@ public class CameraPostionControls : MonoBehaviour
         // 计算出初始距离
         if (_operationTarget != null)
         {
-            _distace = Vector3.Distance(transform.position, _operationTarget.position);
+            _distance = Vector3.Distance(transform.position, _operationTarget.position);
         }
     }
 
@@ -39,7 +39,7 @@ public class CameraPostionControls : MonoBehaviour
         if (_drawDebugRay)
         {
             // 画出调试射线
-            Debug.DrawRay(transform.position, -transform.forward * _distace, Color.blue);
+            Debug.DrawRay(transform.position, -transform.forward * _distance, Color.blue);
         }
 
         // 射线检测
@@ -47,19 +47,19 @@ public class CameraPostionControls : MonoBehaviour
         RaycastHit hit;
         // The ray points backwards from this object and skips the excluded layers. A hit inside
         // the rest distance pulls the target in to that hit.
-        if (Physics.Raycast(ray, out hit, _distace, ~_exclusionLayers))
+        if (Physics.Raycast(ray, out hit, _distance, ~_exclusionLayers))
         {
             // 计算其距离
-            float distace = Vector3.Distance(transform.position, hit.point);
-            if (distace < _distace)
+            float distance = Vector3.Distance(transform.position, hit.point);
+            if (distance < _distance)
             {
                 // 防止其碰到碰撞器
-                _operationTarget.localPosition = new Vector3(0.0f, 0.0f, -distace);
+                _operationTarget.localPosition = new Vector3(0.0f, 0.0f, -distance);
             }
         }
         else
         {
-            _operationTarget.localPosition = new Vector3(0.0f, 0.0f, -_distace);
+            _operationTarget.localPosition = new Vector3(0.0f, 0.0f, -_distance);
         }
 	}
 	

@@ -11,10 +11,10 @@ public class DestroySelf : MonoBehaviour {
     /// The timer starts in Start; the object is destroyed _time seconds later (4 by default).
     /// </summary>
     private void Start() {
-        Invoke("DestroySlefGameObject", _time);
+        Invoke("DestroySelfGameObject", _time);
     }
 
-    private void DestroySlefGameObject() {
+    private void DestroySelfGameObject() {
         Destroy(gameObject);
     }
 }

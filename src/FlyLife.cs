@@ -41,7 +41,7 @@ public class FlyLife : MonoBehaviour
     [SerializeField]
     float _lifeAddVal = 0.0005f;
 
-    bool _canAttck = true;
+    bool _canAttack = true;
 
     public NoiseAndScratches[] noiseEffect { set { _noiseEffect = value; } }
 
@@ -78,7 +78,7 @@ public class FlyLife : MonoBehaviour
                 _imageMain.fillAmount += _lifeAddVal;
 
                 //设置屏幕特效
-                SetNoice(1 - _imageMain.fillAmount);
+                SetNoise(1 - _imageMain.fillAmount);
             }
             else
             {
@@ -115,10 +115,10 @@ public class FlyLife : MonoBehaviour
     /// </summary>
     public void ReduceLife()
     {
-        if (_canAttck)
+        if (_canAttack)
         {
             _imageMain.fillAmount -= _lostLifeVal;
-            _canAttck = false;
+            _canAttack = false;
             Invoke("ResetCanAttack", _canAttckCDTime);
         }
     }
@@ -152,7 +152,7 @@ public class FlyLife : MonoBehaviour
 
     void ResetCanAttack()
     {
-        _canAttck = true;
+        _canAttack = true;
     }
 
     /// <summary>
@@ -175,7 +175,7 @@ public class FlyLife : MonoBehaviour
         StartCoroutine(HideNoise());
     }
 
-    void SetNoice(float val)
+    void SetNoise(float val)
     {
         for (int i = 0; i < _noiseEffect.Length; i++)
         {
@@ -194,10 +194,10 @@ public class FlyLife : MonoBehaviour
         while (val > 0)
         {
             val -= 0.004f;
-            SetNoice(val);
+            SetNoise(val);
             yield return null;
         }
-        SetNoice(0.0f);
+        SetNoise(0.0f);
 
         for (int i = 0; i < _noiseEffect.Length; i++)
         {

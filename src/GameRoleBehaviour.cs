@@ -54,20 +54,20 @@ public class GameRoleBehaviour : MonoBehaviour
         // action the inner loop would never end.
         if (_allActions != null && _allActions.Length > 1)
         {
-            int rendomIndex = 0;
+            int randomIndex = 0;
             for (int i = 0; i < _allActions.Length; i++)
             {
                 RoleAction info = _allActions[i];
                 while (true)
                 {
-                    rendomIndex = Random.Range(0, _allActions.Length);
-                    if (rendomIndex != i)
+                    randomIndex = Random.Range(0, _allActions.Length);
+                    if (randomIndex != i)
                     {
                         break;
                     }
                 }
-                _allActions[i] = _allActions[rendomIndex];
-                _allActions[rendomIndex] = info;
+                _allActions[i] = _allActions[randomIndex];
+                _allActions[randomIndex] = info;
             }
         }
     }

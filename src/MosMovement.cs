@@ -80,7 +80,7 @@ public class MosMovement : MonoBehaviour
     }
     #endregion
 
-    #region PUBICE_FUNCTION
+    #region PUBLIC_FUNCTION
     public void Init(GameController con)
     {
         _gameController = con;

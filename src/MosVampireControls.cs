@@ -27,7 +27,7 @@ public class MosVampireControls : MonoBehaviour
     private Transform _headVampirePos;
     #endregion
 
-    #region PUBLIC_PROPETY
+    #region PUBLIC_PROPERTY
     public Image reticle
     {
         get

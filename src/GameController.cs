@@ -107,7 +107,7 @@ public class GameController : Singleton<GameController>
     {
         if (_victoryObj != null)
         {
-            // _gameTimer only grows while TimerStarts runs, and VampireBegin stops it, so feeding
+            // _gameTimer only grows while RunTimer runs, and VampireBegin stops it, so feeding
             // time never counts towards this star.
             if (_gameTimer < _startTime)
             {
@@ -181,7 +181,7 @@ public class GameController : Singleton<GameController>
     {
         // Feeding does not use up game time. The fill is hidden until VampireEnd restarts the
         // timer.
-        StopsTimer();
+        StopTimer();
         if (_timeFill != null)
         {
             _timeFill.enabled = false;
@@ -198,7 +198,7 @@ public class GameController : Singleton<GameController>
         // from zero. As in InitOther, there is no countdown without _timeFill.
         if (_timeFill != null)
         {
-            StartsTimer();
+            StartTimer();
             _timeFill.enabled = true;
         }
         if (OnVampireEnd != null)
@@ -297,16 +297,16 @@ public class GameController : Singleton<GameController>
         if (_timeFill != null)
         {
             _timeFill.fillAmount = 1;  
-            StartsTimer();
+            StartTimer();
         }
     }
 
-    private void StartsTimer()
+    private void StartTimer()
     {
-        _curCoroutine = StartCoroutine(TimerStarts());
+        _curCoroutine = StartCoroutine(RunTimer());
     }
 
-    private void StopsTimer()
+    private void StopTimer()
     {
         if (_curCoroutine != null)
         {
@@ -314,10 +314,10 @@ public class GameController : Singleton<GameController>
         }
     }
 
-    IEnumerator TimerStarts()
+    IEnumerator RunTimer()
     {
-        Color color1 = new Color(1, 0, 0, 0.5f);
-        Color color2 = new Color(0, 0.25f, 0.25f, 0.5f);
+        Color emptyColor = new Color(1, 0, 0, 0.5f);
+        Color fullColor = new Color(0, 0.25f, 0.25f, 0.5f);
 
         // Adds each frame's Time.deltaTime, so a _gameTime of 360 lasts 360 seconds at any frame
         // rate.
@@ -327,9 +327,9 @@ public class GameController : Singleton<GameController>
 
             // 线性计量
             _timeFill.fillAmount -= Time.deltaTime / _gameTime;
-            // The fill is used as the blend factor: a full bar gives color2 and an empty bar gives
-            // color1. The reticle outline copies this colour.
-            _timeFill.color = Color.Lerp(color1, color2, _timeFill.fillAmount);
+            // The fill is used as the blend factor between the empty and the full colour. The reticle
+            // outline copies this colour.
+            _timeFill.color = Color.Lerp(emptyColor, fullColor, _timeFill.fillAmount);
             _mosVampireControls.reticle.GetComponent<Outline>().effectColor = _timeFill.color;
 
             yield return null;

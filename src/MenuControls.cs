@@ -639,14 +639,14 @@ public class MenuControls : MonoBehaviour
     {
         if (_canInput) // 如果可以输入
         {
-            int index = 0;
+            int state = 0;
             switch (_curDisplayImageIndex)
             {
                 case 0: // 双击切换人物信息                 
                     // A state of 0 (locked) opens the purchase dialog. Items that are unlocked (1)
                     // or not yet open (2) ignore the double click.
-                    index = PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString());
-                    if (index == 0)  // 当未解锁时打开解锁界面                  
+                    state = PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString());
+                    if (state == 0)  // 当未解锁时打开解锁界面                  
                     {
                         if (_unlock != null && _rolesPrice != null)
                         {
@@ -656,8 +656,8 @@ public class MenuControls : MonoBehaviour
                     break;
 
                 case 1: // 双击切换服装信息                  
-                    index = PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString());
-                    if (index == 0) // 当未解锁时打开解锁界面                 
+                    state = PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString());
+                    if (state == 0) // 当未解锁时打开解锁界面                 
                     {
                         if (_unlock != null && _clothesPrice != null)
                         {
@@ -667,8 +667,8 @@ public class MenuControls : MonoBehaviour
                     break;
 
                 case 2: // 双击切换场景信息                
-                    index = PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString());
-                    if (index == 0) // 当未解锁时打开解锁界面
+                    state = PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString());
+                    if (state == 0) // 当未解锁时打开解锁界面
                     {
                         if (_unlock != null && _scenesPrice != null)
                         {

@@ -93,16 +93,16 @@ public abstract class Role : MonoBehaviour
     /// <param name="step"></param>
     public virtual void SetAnimState(RoleBehaviour behaviourAnim, bool isTrigger, int step)
     {
-        string stateName = behaviourAnim.ToString();
+        string triggerName = behaviourAnim.ToString();
         // Parameter names come from the enum value, so a RoleBehaviour named Walk needs a trigger
         // "Walk" and an integer "WalkStep" in the Animator.
-        string triggerName = behaviourAnim + "Step";
+        string stepName = behaviourAnim + "Step";
 
         // Without the trigger, only the step integer changes, which moves the character on within
         // a state it is already in.
-        if (isTrigger) _anim.SetTrigger(stateName);
+        if (isTrigger) _anim.SetTrigger(triggerName);
 
-        _anim.SetInteger(triggerName, step);
+        _anim.SetInteger(stepName, step);
     }
 
     /// <summary>

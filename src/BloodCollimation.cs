@@ -10,7 +10,7 @@ public class BloodCollimation : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other) 
     {
-        if (other.tag == "MiniGame_BloodBall")
+        if (other.tag == Tags.MiniGame_BloodBall)
         {
             _curBlood = other.gameObject;
         }    
@@ -18,7 +18,7 @@ public class BloodCollimation : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.tag == "MiniGame_BloodBall" && other.gameObject == _curBlood)
+        if (other.tag == Tags.MiniGame_BloodBall && other.gameObject == _curBlood)
         {
             _curBlood = null;
         }    

@@ -23,7 +23,7 @@ public class BloodCollimation_Training : MonoBehaviour
         // so later balls pass through.
         if (_state == CollimationState.SHOW_IN)
         {
-            if (other.tag == "MiniGame_BloodBall")
+            if (other.tag == Tags.MiniGame_BloodBall)
             {
                 _state = CollimationState.NONE;
 

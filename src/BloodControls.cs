@@ -11,7 +11,7 @@ public class BloodControls : MonoBehaviour
     private void Awake()
     {
         this.name = "Blood";
-        this.tag = "MiniGame_BloodBall";
+        this.tag = Tags.MiniGame_BloodBall;
         Hide();
     }
 

@@ -10,7 +10,7 @@ public class BloodEnd : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other) 
     {
-        if (other.tag == "MiniGame_BloodBall" )
+        if (other.tag == Tags.MiniGame_BloodBall )
         {
             other.GetComponent<BloodControls>().Hide();
 

@@ -11,7 +11,7 @@ public class BloodEnd_Training : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "MiniGame_BloodBall")
+        if (other.tag == Tags.MiniGame_BloodBall)
         {
             // A ball reaching the end counts as a miss: it is hidden and life drops.
             other.GetComponent<BloodControls>().Hide();

@@ -158,7 +158,7 @@ public class HuaweiInput : MonoBehaviour
             if (SceneManager.GetActiveScene().name == GameSceneName.GAMESCENE01_BEDROOM.ToString())
             {
                 // Both eyes get the tag, so Camera.main resolves to one of them.
-                HVRLayoutCore.m_LeftCamObj.tag = "MainCamera";
+                HVRLayoutCore.m_LeftCamObj.tag = Tags.MainCamera;
                 NoiseAndScratches effectLeft = HVRLayoutCore.m_LeftCamObj.gameObject.AddComponent<NoiseAndScratches>();
                 effectLeft.grainTexture = grainTexture;
                 effectLeft.scratchTexture = scratchTexture;
@@ -166,7 +166,7 @@ public class HuaweiInput : MonoBehaviour
                 effectLeft.shaderYUV = shaderYUV;
                 // The noise stays off until gameplay enables it through flyLife.noiseEffect.
                 effectLeft.enabled = false;
-                HVRLayoutCore.m_RightCamObj.tag = "MainCamera";
+                HVRLayoutCore.m_RightCamObj.tag = Tags.MainCamera;
                 NoiseAndScratches effectRight = HVRLayoutCore.m_RightCamObj.gameObject.AddComponent<NoiseAndScratches>();
                 effectRight.grainTexture = grainTexture;
                 effectRight.scratchTexture = scratchTexture;

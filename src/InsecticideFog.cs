@@ -11,7 +11,7 @@ public class InsecticideFog : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // Each player contact asks for one hit; FlyLife's cooldown decides whether it costs life.
-        if (other.tag == "Player")
+        if (other.tag == Tags.Player)
         {
             _gameController = Singleton<GameController>.s_Instance;
             if (_gameController != null)

@@ -32,7 +32,7 @@ public class RelaxPoint : MonoBehaviour
     {
         // Hides itself after firing, so one contact counts as one hit until the spray logic shows
         // it again.
-        if (other.tag == "Player")
+        if (other.tag == Tags.Player)
         {
             if (OnRelax != null)
             {

@@ -22,7 +22,7 @@ public class VampirePoint : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // Only a collider tagged Player starts the bite; the model may be null in the callback.
-        if (other.tag == "Player")
+        if (other.tag == Tags.Player)
         {
             if (_mosModel != null)
             {

@@ -456,9 +456,9 @@ public class MenuControls : MonoBehaviour
         bool canStart = false;
         // A start needs all three current picks to have the stored value 1. A value of 0 (locked),
         // 2 (not yet open) or a missing key (which GetInt returns as 0) all block it.
-        if (PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString()) == 1
-            && PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString()) == 1
-            && PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString()) == 1) // 这三个类型的值均为1时
+        if (PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString()) == (int)LockState.UNLOCKED
+            && PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString()) == (int)LockState.UNLOCKED
+            && PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString()) == (int)LockState.UNLOCKED) // 这三个类型的值均为1时
         {
             canStart = true; // 可以开始游戏
         }
@@ -646,7 +646,7 @@ public class MenuControls : MonoBehaviour
                     // A state of 0 (locked) opens the purchase dialog. Items that are unlocked (1)
                     // or not yet open (2) ignore the double click.
                     state = PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString());
-                    if (state == 0)  // 当未解锁时打开解锁界面                  
+                    if (state == (int)LockState.LOCKED)  // 当未解锁时打开解锁界面                  
                     {
                         if (_unlock != null && _rolesPrice != null)
                         {
@@ -657,7 +657,7 @@ public class MenuControls : MonoBehaviour
 
                 case 1: // 双击切换服装信息                  
                     state = PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString());
-                    if (state == 0) // 当未解锁时打开解锁界面                 
+                    if (state == (int)LockState.LOCKED) // 当未解锁时打开解锁界面                 
                     {
                         if (_unlock != null && _clothesPrice != null)
                         {
@@ -668,7 +668,7 @@ public class MenuControls : MonoBehaviour
 
                 case 2: // 双击切换场景信息                
                     state = PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString());
-                    if (state == 0) // 当未解锁时打开解锁界面
+                    if (state == (int)LockState.LOCKED) // 当未解锁时打开解锁界面
                     {
                         if (_unlock != null && _scenesPrice != null)
                         {
@@ -761,7 +761,7 @@ public class MenuControls : MonoBehaviour
             case 0:
                 // A state of 2 means not yet open. Up/down is then blocked so the player cannot
                 // leave the panel on that item, and the role or cloth is not applied.
-                if (PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString()) == 2) // 如果是尚未开启的状态
+                if (PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString()) == (int)LockState.UNFINISHED) // 如果是尚未开启的状态
                 {
                     _canUpAndDown = false; // 上下切换关闭
                 }
@@ -776,7 +776,7 @@ public class MenuControls : MonoBehaviour
                 break;
 
             case 1:
-                if (PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString()) == 2) // 如果是尚未开启的状态
+                if (PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString()) == (int)LockState.UNFINISHED) // 如果是尚未开启的状态
                 {
                     _canUpAndDown = false; // 上下切换关闭
                 }
@@ -791,7 +791,7 @@ public class MenuControls : MonoBehaviour
                 break;
 
             case 2:
-                if (PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString()) == 2) // 如果是尚未开启的状态
+                if (PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString()) == (int)LockState.UNFINISHED) // 如果是尚未开启的状态
                 {
                     _canUpAndDown = false; // 上下切换关闭
                 }
@@ -842,11 +842,11 @@ public class MenuControls : MonoBehaviour
                     _lockImages[_curDisplayImageIndex].sprite = 
                         roleImage.sprite = Utils.GetRoleSpriteByRoleName(_roles[_curRoleIndex]);
                 // 将index值和类型进行判断
-                if (PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString()) == 2) // 如果人物尚未开启
+                if (PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString()) == (int)LockState.UNFINISHED) // 如果人物尚未开启
                 {
                     _unfinishedImages[_curDisplayImageIndex].gameObject.SetActive(true);
                 }
-                else if (PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString()) == 0) // 如果人物锁定
+                else if (PlayerPrefs.GetInt(_roles[_curRoleIndex].ToString()) == (int)LockState.LOCKED) // 如果人物锁定
                 {
                     // The price text is written only for locked items; for unlocked items it keeps
                     // the last value but stays hidden with the lock image.
@@ -861,11 +861,11 @@ public class MenuControls : MonoBehaviour
                     _lockImages[_curDisplayImageIndex].sprite = 
                         clothImage.sprite = Utils.GetClothSpriteByClothName(_clothes[_curClothIndex]);
                 // 将index值和类型进行判断
-                if (PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString()) == 2) // 如果服装尚未开启
+                if (PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString()) == (int)LockState.UNFINISHED) // 如果服装尚未开启
                 {
                     _unfinishedImages[_curDisplayImageIndex].gameObject.SetActive(true);
                 }
-                else if (PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString()) == 0) // 如果服装锁定
+                else if (PlayerPrefs.GetInt(_clothes[_curClothIndex].ToString()) == (int)LockState.LOCKED) // 如果服装锁定
                 {
                     _unlockTexts[_curDisplayImageIndex].text = "X " + _clothesPrice[_curClothIndex].ToString();
                     _lockImages[_curDisplayImageIndex].gameObject.SetActive(true); // 先打开锁定状态ui
@@ -879,11 +879,11 @@ public class MenuControls : MonoBehaviour
                     _lockImages[_curDisplayImageIndex].sprite = 
                         sceneImage.sprite = Utils.GetSceneSpriteByGameSceneName(_scenes[_curSceneIndex]);
                 // 将index值和类型进行判断
-                if (PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString()) == 2) // 如果场景尚未开启
+                if (PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString()) == (int)LockState.UNFINISHED) // 如果场景尚未开启
                 {
                     _unfinishedImages[_curDisplayImageIndex].gameObject.SetActive(true);
                 }
-                else if (PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString()) == 0) // 如果场景锁定
+                else if (PlayerPrefs.GetInt(_scenes[_curSceneIndex].ToString()) == (int)LockState.LOCKED) // 如果场景锁定
                 {
                     _unlockTexts[_curDisplayImageIndex].text = "X " + _scenesPrice[_curSceneIndex].ToString();
                     _lockImages[_curDisplayImageIndex].gameObject.SetActive(true); // 先打开锁定状态ui

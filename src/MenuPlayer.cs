@@ -167,7 +167,7 @@ public class MenuPlayer : MonoBehaviour
                 PlayerPrefs.SetInt("Stars", currentStars - stars);
                 // The new value and the lower star count are not explicitly saved here, so they
                 // rely on PlayerPrefs being written out later.
-                PlayerPrefs.SetInt(name, 1); // 用1代表解锁
+                PlayerPrefs.SetInt(name, (int)LockState.UNLOCKED); // 用1代表解锁
                 return true;
             }
         }
@@ -210,21 +210,21 @@ public class MenuPlayer : MonoBehaviour
                 // Writing order matters: every item is set to 0, then the not-yet-open ones to 2,
                 // then the defaults to 1. An item listed as both not open and default therefore
                 // ends up as 1.
-                PlayerPrefs.SetInt(_roles[i].ToString(), 0);
+                PlayerPrefs.SetInt(_roles[i].ToString(), (int)LockState.LOCKED);
             }
         }
         if (_clothes != null)
         {
             for (int i = 0; i < _clothes.Length; i++)
             {
-                PlayerPrefs.SetInt(_clothes[i].ToString(), 0);
+                PlayerPrefs.SetInt(_clothes[i].ToString(), (int)LockState.LOCKED);
             }
         }
         if (_scenes != null)
         {
             for (int i = 0; i < _scenes.Length; i++)
             {
-                PlayerPrefs.SetInt(_scenes[i].ToString(), 0);
+                PlayerPrefs.SetInt(_scenes[i].ToString(), (int)LockState.LOCKED);
             }
         }
 
@@ -233,21 +233,21 @@ public class MenuPlayer : MonoBehaviour
         {
             for (int i = 0; i < _unfinishedRoles.Length; i++)
             {
-                PlayerPrefs.SetInt(_unfinishedRoles[i].ToString(), 2);
+                PlayerPrefs.SetInt(_unfinishedRoles[i].ToString(), (int)LockState.UNFINISHED);
             }
         }
         if (_unfinishedClothse != null)
         {
             for (int i = 0; i < _unfinishedClothse.Length; i++)
             {
-                PlayerPrefs.SetInt(_unfinishedClothse[i].ToString(), 2);
+                PlayerPrefs.SetInt(_unfinishedClothse[i].ToString(), (int)LockState.UNFINISHED);
             }
         }
         if (_unfinishedScenes != null)
         {
             for (int i = 0; i < _unfinishedScenes.Length; i++)
             {
-                PlayerPrefs.SetInt(_unfinishedScenes[i].ToString(), 2);
+                PlayerPrefs.SetInt(_unfinishedScenes[i].ToString(), (int)LockState.UNFINISHED);
             }
         }
 
@@ -257,21 +257,21 @@ public class MenuPlayer : MonoBehaviour
         {
             for (int i = 0; i < _defaultRoles.Length; i++)
             {
-                PlayerPrefs.SetInt(_defaultRoles[i].ToString(), 1);
+                PlayerPrefs.SetInt(_defaultRoles[i].ToString(), (int)LockState.UNLOCKED);
             }
         }
         if (_defaultClothse != null)
         {
             for (int i = 0; i < _defaultClothse.Length; i++)
             {
-                PlayerPrefs.SetInt(_defaultClothse[i].ToString(), 1);
+                PlayerPrefs.SetInt(_defaultClothse[i].ToString(), (int)LockState.UNLOCKED);
             }
         }
         if (_defaultScenes != null)
         {
             for (int i = 0; i < _defaultScenes.Length; i++)
             {
-                PlayerPrefs.SetInt(_defaultScenes[i].ToString(), 1);
+                PlayerPrefs.SetInt(_defaultScenes[i].ToString(), (int)LockState.UNLOCKED);
             }
         }
     }

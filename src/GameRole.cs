@@ -97,18 +97,18 @@ public class GameRole : Role
         // The outfit swap continues over later frames while the rest of this method runs at once.
         _curCoroutine = StartCoroutine(ChangeAndInitRole());
 
-        int[] allVampires = null;
+        int[] points = null;
         // Each returned number must be a valid index into _allVampirePoints.
-        Utils.GetVampirePointsByCloth(PlayerPrefs.GetString("ConfirmCloth"), out allVampires);
-        if (allVampires != null)
+        Utils.GetVampirePointsByCloth(PlayerPrefs.GetString("ConfirmCloth"), out points);
+        if (points != null)
         {
-            _curClothVampirePoints = new GameObject[allVampires.Length];
+            _curClothVampirePoints = new GameObject[points.Length];
         
             if (_curClothVampirePoints != null)
             {
-                for (int i = 0; i < allVampires.Length; i++)
+                for (int i = 0; i < points.Length; i++)
                 {
-                    _curClothVampirePoints[i] = _allVampirePoints[allVampires[i]];
+                    _curClothVampirePoints[i] = _allVampirePoints[points[i]];
                     // The same array is walked in OnDestroy to remove these handlers.
                     _curClothVampirePoints[i].GetComponent<VampirePoint>().OnVampireBegan += OnVampireBegin;
                 }

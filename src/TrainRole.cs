@@ -147,16 +147,16 @@ public class TrainRole : Role
     /// </summary>
     public override void InitRole()
     {
-        int[] index = null;
-        Utils.GetVampirePointsByCloth("cloth_Common_XIAOFU", out index);
-        if (index != null)
+        int[] points = null;
+        Utils.GetVampirePointsByCloth("cloth_Common_XIAOFU", out points);
+        if (points != null)
         {
-            _curClothVampirePoints = new GameObject[index.Length];
+            _curClothVampirePoints = new GameObject[points.Length];
             if (_curClothVampirePoints != null)
             {
-                for (int i = 0; i < index.Length; i++)
+                for (int i = 0; i < points.Length; i++)
                 {
-                    _curClothVampirePoints[i] = _allVampirePoints[index[i]];
+                    _curClothVampirePoints[i] = _allVampirePoints[points[i]];
                     _curClothVampirePoints[i].GetComponent<VampirePoint>().OnVampireBegan += OnVampireBegin;
                 }
             }

@@ -327,8 +327,8 @@ public class GameController : Singleton<GameController>
 
             // 线性计量
             _timeFill.fillAmount -= Time.deltaTime / _gameTime;
-            // The fill is used as the blend factor between the empty and the full colour. The reticle
-            // outline copies this colour.
+            // The fill is used as the blend factor between the empty and the full colour. The
+            // reticle outline copies this colour.
             _timeFill.color = Color.Lerp(emptyColor, fullColor, _timeFill.fillAmount);
             _mosVampireControls.reticle.GetComponent<Outline>().effectColor = _timeFill.color;
 
